@@ -115,7 +115,12 @@ namespace Auto_Numbering
                 }
             }
 
-            CopyFiles(dllPath);
+            // A file that could not be copied keeps Install enabled for another try.
+            if (!CopyFiles(dllPath))
+            {
+                Installation_R.Text = "Installation Failed";
+                return;
+            }
 
             // Disabling Install keeps it from running twice in one session; Uninstall stays
             // enabled.
@@ -155,8 +160,8 @@ namespace Auto_Numbering
             }
         }
 
-        // Get the dll from the appdata folder and copy to respective folder
-        private void CopyFiles(List<string> dllFiles)
+        // Get the dll from the appdata folder and copy to respective folder; false when a copy failed
+        private bool CopyFiles(List<string> dllFiles)
         {
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -260,6 +265,7 @@ namespace Auto_Numbering
 
 
             // Moving the file
+            bool copied = true;
 
             for (int i = 0; i < dllFiles.Count; i++)
             {
@@ -282,13 +288,14 @@ namespace Auto_Numbering
                             string destinationFile = Path.Combine(sourceFilePath, fileName);
 
                             // Overwriting lets a reinstall replace older copies. A failing target
-                            // only shows a message; the other targets and files are still
-                            // processed.
+                            // shows its error and fails the install; the other targets and files
+                            // are still processed.
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            MessageBox.Show("Dll");
+                            copied = false;
+                            MessageBox.Show("Dll" + "\n" + ex.Message);
                         }
                     }
                 }
@@ -304,9 +311,10 @@ namespace Auto_Numbering
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            MessageBox.Show("File Nof Found ==> Addin");
+                            copied = false;
+                            MessageBox.Show("File Nof Found ==> Addin" + "\n" + ex.Message);
                         }
                     }
                 }
@@ -322,9 +330,10 @@ namespace Auto_Numbering
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            MessageBox.Show("json");
+                            copied = false;
+                            MessageBox.Show("json" + "\n" + ex.Message);
                         }
                     }
                 }
@@ -340,9 +349,10 @@ namespace Auto_Numbering
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            MessageBox.Show("bim");
+                            copied = false;
+                            MessageBox.Show("bim" + "\n" + ex.Message);
                         }
                     }
                 }
@@ -354,6 +364,8 @@ namespace Auto_Numbering
 
 
             }
+
+            return copied;
         }
 
         // Progress bar
@@ -482,8 +494,14 @@ namespace Auto_Numbering
                 }
             }
 
-            DeleteFiles(dllPath);
+            bool deleted = DeleteFiles(dllPath);
 
+            // A file that could not be deleted keeps Uninstall enabled for another try.
+            if (!deleted)
+            {
+                Installation_R.Text = "Uninstallation Failed";
+                return;
+            }
 
             uninstall.Enabled = false;
             Installation_R.Text = "Uninstallation Successfully Completed";
@@ -491,8 +509,8 @@ namespace Auto_Numbering
 
         }
 
-        // Get the dll names and delete them from the respective folders
-        private void DeleteFiles(List<string> dllFiles)
+        // Get the dll names and delete them from the respective folders; false when a delete failed
+        private bool DeleteFiles(List<string> dllFiles)
         {
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -590,6 +608,7 @@ namespace Auto_Numbering
 
             // Deleting the files
             bool flag = false;
+            bool deleted = true;
             // Each delete has its own catch, so this outer catch only sees failures outside them.
             try
             {
@@ -619,9 +638,10 @@ namespace Auto_Numbering
                                 File.Delete(destinationFile);
 
                             }
-                            catch
+                            catch (Exception ex)
                             {
-                                MessageBox.Show("Dll");
+                                deleted = false;
+                                MessageBox.Show("Dll" + "\n" + ex.Message);
                             }
                         }
                     }
@@ -643,9 +663,10 @@ namespace Auto_Numbering
 
                                 File.Delete(destinationFile);
                             }
-                            catch
+                            catch (Exception ex)
                             {
-                                MessageBox.Show("Dll");
+                                deleted = false;
+                                MessageBox.Show("Dll" + "\n" + ex.Message);
                             }
 
                         }
@@ -662,9 +683,10 @@ namespace Auto_Numbering
 
                                 File.Delete(destinationFile);
                             }
-                            catch
+                            catch (Exception ex)
                             {
-                                MessageBox.Show("json");
+                                deleted = false;
+                                MessageBox.Show("json" + "\n" + ex.Message);
                             }
                         }
                     }
@@ -680,9 +702,10 @@ namespace Auto_Numbering
 
                                 File.Delete(destinationFile);
                             }
-                            catch
+                            catch (Exception ex)
                             {
-                                MessageBox.Show("bim");
+                                deleted = false;
+                                MessageBox.Show("bim" + "\n" + ex.Message);
                             }
                         }
                     }
@@ -703,6 +726,8 @@ namespace Auto_Numbering
             {
                 MessageBox.Show("\"You would like to uninstall the app, but You haven't installed it yet.2\"");
             }
+
+            return deleted;
 
 
 

@@ -54,6 +54,28 @@ namespace Auto_Numbering.Tests
             ((Button)form.Controls[button]).PerformClick();
         }
 
+        // Clicks the button and closes every message box that it opens; returns how many opened.
+        private static int ClickClosingBoxes(Form1 form, string button)
+        {
+            int boxes = 0;
+            using (var closer = new Timer { Interval = 100 })
+            {
+                // MessageBox.Show runs its own loop on this thread; the timer ticks inside it and
+                // closes every box that opens.
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is Form1)).ToList())
+                    {
+                        boxes++;
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                Click(form, button);
+            }
+            return boxes;
+        }
+
         [Fact]
         public void InstallCopiesEachKindOfFileToItsFolders()
         {
@@ -77,6 +99,29 @@ namespace Auto_Numbering.Tests
         }
 
         [Fact]
+        public void InstallWithALockedLibraryFailsAndCanRunAgain()
+        {
+            string locked = Targets().First(file => file.EndsWith("Newtonsoft.Json.dll"));
+            Directory.CreateDirectory(Path.GetDirectoryName(locked));
+            using (var form = new Form1())
+            {
+                form.Show();
+                // A running host holds the library it loaded open.
+                using (new FileStream(locked, FileMode.Create, FileAccess.Write, FileShare.Read))
+                {
+                    Assert.Equal(1, ClickClosingBoxes(form, "Start"));
+                }
+
+                Assert.Equal("Installation Failed", form.Controls["Installation_R"].Text);
+                Assert.True(form.Controls["Start"].Enabled);
+
+                Click(form, "Start");
+                Assert.All(Targets(), file => Assert.True(File.Exists(file), file));
+                Assert.Equal("Installation Successfully Completed", form.Controls["Installation_R"].Text);
+            }
+        }
+
+        [Fact]
         public void UninstallRemovesWhatInstallCopied()
         {
             using (var form = new Form1())
@@ -93,25 +138,11 @@ namespace Auto_Numbering.Tests
         [Fact]
         public void UninstallWithNothingInstalledWarnsOnce()
         {
-            int boxes = 0;
             using (var form = new Form1())
-            using (var closer = new Timer { Interval = 100 })
             {
-                // MessageBox.Show runs its own loop on this thread; the timer ticks inside it and
-                // closes every box that opens.
-                closer.Tick += (sender, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is Form1)).ToList())
-                    {
-                        boxes++;
-                        box.Close();
-                    }
-                };
                 form.Show();
-                closer.Start();
-                Click(form, "uninstall");
 
-                Assert.Equal(1, boxes);
+                Assert.Equal(1, ClickClosingBoxes(form, "uninstall"));
                 Assert.Equal("Uninstallation Successfully Completed", form.Controls["Installation_R"].Text);
             }
         }
