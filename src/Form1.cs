@@ -496,6 +496,13 @@ namespace Auto_Numbering
 
             bool deleted = DeleteFiles(dllPath);
 
+            // The staged copies were needed only for their names; the key files among them must
+            // not stay behind.
+            foreach (string stagedFile in dllPath)
+            {
+                File.Delete(stagedFile);
+            }
+
             // A file that could not be deleted keeps Uninstall enabled for another try.
             if (!deleted)
             {

@@ -131,6 +131,8 @@ namespace Auto_Numbering.Tests
                 Click(form, "uninstall");
 
                 Assert.DoesNotContain(Targets(), File.Exists);
+                // Nothing staged, the key files included, stays behind.
+                Assert.Empty(Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "FABRIKAM")));
                 Assert.Equal("Uninstallation Successfully Completed", form.Controls["Installation_R"].Text);
             }
         }
