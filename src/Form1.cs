@@ -80,7 +80,7 @@ namespace Auto_Numbering
 
             // Full paths of the staged files that were found after extraction; only these are
             // copied.
-            List<string> dllPath = new List<string>();
+            List<string> stagedFiles = new List<string>();
 
             // Get the desired directory path
             string outputDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"FABRIKAM");
@@ -96,7 +96,7 @@ namespace Auto_Numbering
                 // Get the file name from the resource name
                 string name = Path.GetFileName(resourceName).Replace("Auto_Numbering.EmResources.", "");
 
-                // Combine the directory path and the DLL file name
+                // Combine the directory path and the file name
                 string outputPath = Path.Combine(outputDirectory, name);
 
                 // Extract the resource to the output path
@@ -107,7 +107,7 @@ namespace Auto_Numbering
                 string foundFilePath = FindFile(outputDirectory, name);
                 if (foundFilePath != null)
                 {
-                    dllPath.Add(foundFilePath);
+                    stagedFiles.Add(foundFilePath);
                 }
                 else
                 {
@@ -116,7 +116,7 @@ namespace Auto_Numbering
             }
 
             // A file that could not be copied keeps Install enabled for another try.
-            if (!CopyFiles(dllPath))
+            if (!CopyFiles(stagedFiles))
             {
                 Installation_R.Text = "Installation Failed";
                 return;
@@ -128,7 +128,7 @@ namespace Auto_Numbering
             Installation_R.Text = "Installation Successfully Completed";
         }
 
-        // Extracting the DLL form staging area
+        // Extracting an embedded file into the staging area
         private static void ExtractResource(string resourceName, string outputPath)
         {
             // Writes one embedded resource to disk, replacing any file of that name. Only the
@@ -160,8 +160,8 @@ namespace Auto_Numbering
             }
         }
 
-        // Get the dll from the appdata folder and copy to respective folder; false when a copy failed
-        private bool CopyFiles(List<string> dllFiles)
+        // Get the staged files from the appdata folder and copy them to their folders; false when a copy failed
+        private bool CopyFiles(List<string> stagedFiles)
         {
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -175,8 +175,8 @@ namespace Auto_Numbering
             // created first.
             List<string> mainPath = new List<string>();
             List<string> resourcesPath = new List<string>();
-            List<string> autoPath = new List<string>();
-            List<string> auto2021 = new List<string>();
+            List<string> addinPath = new List<string>();
+            List<string> autoNumberingPath = new List<string>();
 
             // Paths
             string[] paths =
@@ -227,11 +227,11 @@ namespace Auto_Numbering
                         }
                         else if (path.Contains("Auto Numbering"))
                         {
-                            auto2021.Add(path);
+                            autoNumberingPath.Add(path);
                         }
                         else
                         {
-                            autoPath.Add(path);
+                            addinPath.Add(path);
                         }
                     }
                     else
@@ -246,11 +246,11 @@ namespace Auto_Numbering
                         }
                         else if (path.Contains("Auto Numbering"))
                         {
-                            auto2021.Add(path);
+                            autoNumberingPath.Add(path);
                         }
                         else
                         {
-                            autoPath.Add(path);
+                            addinPath.Add(path);
                         }
                     }
                 }
@@ -267,25 +267,25 @@ namespace Auto_Numbering
             // Moving the file
             bool copied = true;
 
-            for (int i = 0; i < dllFiles.Count; i++)
+            for (int i = 0; i < stagedFiles.Count; i++)
             {
 
-                string sourceFile = dllFiles[i];
+                string sourceFile = stagedFiles[i];
 
                 // Routing is a case-sensitive substring test on the full path, and the first match
                 // wins. Libraries go to each "Auto Numbering" folder, the .addin manifest to each
                 // version root, .json and .txt to the tool folder, and everything else (gif, png,
                 // ico) to Resources. "Newtonsoft.Json.dll" lands in the library branch because
                 // ".dll" is tested first.
-                if (dllFiles[i].Contains(".dll") || dllFiles[i].Contains(".pdb"))
+                if (stagedFiles[i].Contains(".dll") || stagedFiles[i].Contains(".pdb"))
                 {
-                    foreach (string sourceFilePath in auto2021)
+                    foreach (string destinationDirectory in autoNumberingPath)
                     {
                         try
                         {
                             string fileName = Path.GetFileName(sourceFile);
                             // Combine the destination directory path and the file name
-                            string destinationFile = Path.Combine(sourceFilePath, fileName);
+                            string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                             // Overwriting lets a reinstall replace older copies. A failing target
                             // shows its error and fails the install; the other targets and files
@@ -299,15 +299,15 @@ namespace Auto_Numbering
                         }
                     }
                 }
-                else if (dllFiles[i].Contains(".addin"))
+                else if (stagedFiles[i].Contains(".addin"))
                 {
-                    foreach (string sourceFilePath in autoPath)
+                    foreach (string destinationDirectory in addinPath)
                     {
                         try
                         {
                             string fileName = Path.GetFileName(sourceFile);
                             // Combine the destination directory path and the file name
-                            string destinationFile = Path.Combine(sourceFilePath, fileName);
+                            string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
@@ -318,15 +318,15 @@ namespace Auto_Numbering
                         }
                     }
                 }
-                else if (dllFiles[i].Contains(".json") || dllFiles[i].Contains(".txt"))
+                else if (stagedFiles[i].Contains(".json") || stagedFiles[i].Contains(".txt"))
                 {
-                    foreach (string sourceFilePath in mainPath)
+                    foreach (string destinationDirectory in mainPath)
                     {
                         try
                         {
                             string fileName = Path.GetFileName(sourceFile);
                             // Combine the destination directory path and the file name
-                            string destinationFile = Path.Combine(sourceFilePath, fileName);
+                            string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
@@ -339,13 +339,13 @@ namespace Auto_Numbering
                 }
                 else
                 {
-                    foreach (string sourceFilePath in resourcesPath)
+                    foreach (string destinationDirectory in resourcesPath)
                     {
                         try
                         {
                             string fileName = Path.GetFileName(sourceFile);
                             // Combine the destination directory path and the file name
-                            string destinationFile = Path.Combine(sourceFilePath, fileName);
+                            string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                             File.Copy(sourceFile, destinationFile, true); // Copy and overwrite if exists
                         }
@@ -360,7 +360,7 @@ namespace Auto_Numbering
                 // 29*100/29 = 200, exactly Maximum. Integer division keeps every value at or below
                 // 200. An empty list skips the loop, so the division by Count never runs with
                 // zero.
-                UpdateProgressBar(100 + ((i + 1) * 100 / dllFiles.Count));
+                UpdateProgressBar(100 + ((i + 1) * 100 / stagedFiles.Count));
 
 
             }
@@ -466,7 +466,7 @@ namespace Auto_Numbering
 
 
 
-            List<string> dllPath = new List<string>();
+            List<string> stagedFiles = new List<string>();
 
             // Get the desired directory path
             string outputDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"FABRIKAM");
@@ -477,7 +477,7 @@ namespace Auto_Numbering
                 // Get the file name from the resource name
                 string name = Path.GetFileName(resourceName).Replace("Auto_Numbering.EmResources.", "");
 
-                // Combine the directory path and the DLL file name
+                // Combine the directory path and the file name
                 string outputPath = Path.Combine(outputDirectory, name);
 
                 // Extract the resource to the output path
@@ -486,7 +486,7 @@ namespace Auto_Numbering
                 string foundFilePath = FindFile(outputDirectory, name);
                 if (foundFilePath != null)
                 {
-                    dllPath.Add(foundFilePath);
+                    stagedFiles.Add(foundFilePath);
                 }
                 else
                 {
@@ -494,11 +494,11 @@ namespace Auto_Numbering
                 }
             }
 
-            bool deleted = DeleteFiles(dllPath);
+            bool deleted = DeleteFiles(stagedFiles);
 
             // The staged copies were needed only for their names; the key files among them must
             // not stay behind.
-            foreach (string stagedFile in dllPath)
+            foreach (string stagedFile in stagedFiles)
             {
                 File.Delete(stagedFile);
             }
@@ -516,8 +516,8 @@ namespace Auto_Numbering
 
         }
 
-        // Get the dll names and delete them from the respective folders; false when a delete failed
-        private bool DeleteFiles(List<string> dllFiles)
+        // Get the staged file names and delete them from their folders; false when a delete failed
+        private bool DeleteFiles(List<string> stagedFiles)
         {
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -530,8 +530,8 @@ namespace Auto_Numbering
             // folders that do not exist are created here too.
             List<string> mainPath = new List<string>();
             List<string> resourcesPath = new List<string>();
-            List<string> autoPath = new List<string>();
-            List<string> auto2021 = new List<string>();
+            List<string> addinPath = new List<string>();
+            List<string> autoNumberingPath = new List<string>();
 
             // Paths
             string[] paths =
@@ -576,11 +576,11 @@ namespace Auto_Numbering
                         }
                         else if (path.Contains("Auto Numbering"))
                         {
-                            auto2021.Add(path);
+                            autoNumberingPath.Add(path);
                         }
                         else
                         {
-                            autoPath.Add(path);
+                            addinPath.Add(path);
                         }
                     }
                     else
@@ -595,11 +595,11 @@ namespace Auto_Numbering
                         }
                         else if (path.Contains("Auto Numbering"))
                         {
-                            auto2021.Add(path);
+                            autoNumberingPath.Add(path);
                         }
                         else
                         {
-                            autoPath.Add(path);
+                            addinPath.Add(path);
                         }
                     }
                 }
@@ -614,32 +614,32 @@ namespace Auto_Numbering
 
 
             // Deleting the files
-            bool flag = false;
+            bool notInstalled = false;
             bool deleted = true;
             // Each delete has its own catch, so this outer catch only sees failures outside them.
             try
             {
-                for (int i = 0; i < dllFiles.Count; i++)
+                for (int i = 0; i < stagedFiles.Count; i++)
                 {
 
-                    string sourceFile = dllFiles[i];
+                    string sourceFile = stagedFiles[i];
 
-                    if (dllFiles[i].Contains(".dll") || dllFiles[i].Contains(".pdb"))
+                    if (stagedFiles[i].Contains(".dll") || stagedFiles[i].Contains(".pdb"))
                     {
-                        foreach (string sourceFilePath in auto2021)
+                        foreach (string destinationDirectory in autoNumberingPath)
                         {
                             try
                             {
                                 string fileName = Path.GetFileName(sourceFile);
                                 // Combine the destination directory path and the file name
-                                string destinationFile = Path.Combine(sourceFilePath, fileName);
+                                string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                                 // File.Delete does not throw for a missing file, so this check is
                                 // the only way absence is noticed. It is done for libraries and
                                 // the manifest, but not for the tool-folder or Resources files.
                                 if (!File.Exists(destinationFile))
                                 {
-                                    flag = true;
+                                    notInstalled = true;
                                 }
 
                                 File.Delete(destinationFile);
@@ -652,20 +652,20 @@ namespace Auto_Numbering
                             }
                         }
                     }
-                    else if (dllFiles[i].Contains(".addin"))
+                    else if (stagedFiles[i].Contains(".addin"))
                     {
-                        foreach (string sourceFilePath in autoPath)
+                        foreach (string destinationDirectory in addinPath)
                         {
                             try
                             {
                                 string fileName = Path.GetFileName(sourceFile);
                                 // Combine the destination directory path and the file name
-                                string destinationFile = Path.Combine(sourceFilePath, fileName);
+                                string destinationFile = Path.Combine(destinationDirectory, fileName);
 
 
                                 if (!File.Exists(destinationFile))
                                 {
-                                    flag = true;
+                                    notInstalled = true;
                                 }
 
                                 File.Delete(destinationFile);
@@ -678,15 +678,15 @@ namespace Auto_Numbering
 
                         }
                     }
-                    else if (dllFiles[i].Contains(".json") || dllFiles[i].Contains(".txt"))
+                    else if (stagedFiles[i].Contains(".json") || stagedFiles[i].Contains(".txt"))
                     {
-                        foreach (string sourceFilePath in mainPath)
+                        foreach (string destinationDirectory in mainPath)
                         {
                             try
                             {
                                 string fileName = Path.GetFileName(sourceFile);
                                 // Combine the destination directory path and the file name
-                                string destinationFile = Path.Combine(sourceFilePath, fileName);
+                                string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                                 File.Delete(destinationFile);
                             }
@@ -699,13 +699,13 @@ namespace Auto_Numbering
                     }
                     else
                     {
-                        foreach (string sourceFilePath in resourcesPath)
+                        foreach (string destinationDirectory in resourcesPath)
                         {
                             try
                             {
                                 string fileName = Path.GetFileName(sourceFile);
                                 // Combine the destination directory path and the file name
-                                string destinationFile = Path.Combine(sourceFilePath, fileName);
+                                string destinationFile = Path.Combine(destinationDirectory, fileName);
 
                                 File.Delete(destinationFile);
                             }
@@ -717,7 +717,7 @@ namespace Auto_Numbering
                         }
                     }
                     // Same progress formula as the install: 100 to 200 across the file list.
-                    UpdateProgressBar(100 + ((i + 1) * 100 / dllFiles.Count));
+                    UpdateProgressBar(100 + ((i + 1) * 100 / stagedFiles.Count));
 
 
                 }
@@ -729,7 +729,7 @@ namespace Auto_Numbering
             }
 
             // One message after the loop, however many files were missing.
-            if (flag)
+            if (notInstalled)
             {
                 MessageBox.Show("\"You would like to uninstall the app, but You haven't installed it yet.2\"");
             }
