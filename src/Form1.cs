@@ -20,9 +20,9 @@ namespace Auto_Numbering
         }
 
         /// <summary>
-        /// Nothing here is awaited, so the whole install runs on the UI thread from start to end.
+        /// The whole install runs on the UI thread, from start to end.
         /// </summary>
-        private async void Start_Click(object sender, EventArgs e)
+        private void Start_Click(object sender, EventArgs e)
         {
             // Only the copy phase reports progress, as 100 plus its share of 100. The bar stays at
             // 0 during extraction and jumps to just above 100 with the first copied file.
