@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-
 namespace Auto_Numbering
 {
     /// <summary>
@@ -65,18 +64,10 @@ namespace Auto_Numbering
                 "Auto_Numbering.EmResources.icons8-linkedin-100.png",
                 "Auto_Numbering.EmResources.numbers.ico",
 
-                "Auto_Numbering.EmResources.API_Service_Key.json" ,
+                "Auto_Numbering.EmResources.API_Service_Key.json",
                 "Auto_Numbering.EmResources.Check Box.txt",
                 "Auto_Numbering.EmResources.credentials.json"
-
-
-
                 };
-
-
-
-
-
 
             // Full paths of the staged files that were found after extraction; only these are
             // copied.
@@ -135,8 +126,6 @@ namespace Auto_Numbering
             // folder of outputPath is used; the file name is rebuilt from resourceName.
             Assembly assembly = Assembly.GetExecutingAssembly();
 
-
-
             using (Stream resourceStream = assembly.GetManifestResourceStream(resourceName))
             {
                 // GetManifestResourceStream returns null for an unknown name. Nothing is written
@@ -166,10 +155,6 @@ namespace Auto_Numbering
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-
-
-
-
             // Four groups of target folders: the fixed tool folder, each version's add-in root,
             // the "Auto Numbering" folder under it, and its Resources folder. Missing folders are
             // created first.
@@ -183,7 +168,6 @@ namespace Auto_Numbering
             {
                 @"C:\Fabrikam Tools\Auto_Numbering",
 
-
                 appdataPath + @"\Autodesk\Revit\Addins\2021",
                 appdataPath + @"\Autodesk\Revit\Addins\2022",
                 appdataPath + @"\Autodesk\Revit\Addins\2023",
@@ -194,13 +178,11 @@ namespace Auto_Numbering
                 appdataPath + @"\Autodesk\Revit\Addins\2023\Auto Numbering",
                 appdataPath + @"\Autodesk\Revit\Addins\2024\Auto Numbering",
 
-
                 appdataPath + @"\Autodesk\Revit\Addins\2021\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2022\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2023\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2024\Auto Numbering\Resources"
                 };
-
 
             // If directory don't exit, create it.
             foreach (string path in paths)
@@ -258,18 +240,13 @@ namespace Auto_Numbering
                 {
                     MessageBox.Show("Something Went Wrong Please Try Again" + "\n" + ex.Message);
                 }
-
             }
-
-
-
 
             // Moving the file
             bool copied = true;
 
             for (int i = 0; i < stagedFiles.Count; i++)
             {
-
                 string sourceFile = stagedFiles[i];
 
                 // Routing is a case-sensitive substring test on the full path, and the first match
@@ -361,8 +338,6 @@ namespace Auto_Numbering
                 // 200. An empty list skips the loop, so the division by Count never runs with
                 // zero.
                 UpdateProgressBar(100 + ((i + 1) * 100 / stagedFiles.Count));
-
-
             }
 
             return copied;
@@ -421,7 +396,6 @@ namespace Auto_Numbering
         /// </summary>
         private void uninstall_Click(object sender, EventArgs e)
         {
-
             progressBar.Maximum = 200;
             progressBar.Value = 0;
 
@@ -456,15 +430,10 @@ namespace Auto_Numbering
                 "Auto_Numbering.EmResources.icons8-linkedin-100.png",
                 "Auto_Numbering.EmResources.numbers.ico",
 
-                "Auto_Numbering.EmResources.API_Service_Key.json" ,
+                "Auto_Numbering.EmResources.API_Service_Key.json",
                 "Auto_Numbering.EmResources.Check Box.txt",
                 "Auto_Numbering.EmResources.credentials.json"
-
-
-
                 };
-
-
 
             List<string> stagedFiles = new List<string>();
 
@@ -512,8 +481,6 @@ namespace Auto_Numbering
 
             uninstall.Enabled = false;
             Installation_R.Text = "Uninstallation Successfully Completed";
-
-
         }
 
         // Get the staged file names and delete them from their folders; false when a delete failed
@@ -521,10 +488,6 @@ namespace Auto_Numbering
         {
             // App data path
             string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-
-
-
-
 
             // Builds the same four folder groups as CopyFiles, with the same matching order;
             // folders that do not exist are created here too.
@@ -538,7 +501,6 @@ namespace Auto_Numbering
             {
                 @"C:\Fabrikam Tools\Auto_Numbering",
 
-
                 appdataPath + @"\Autodesk\Revit\Addins\2021",
                 appdataPath + @"\Autodesk\Revit\Addins\2022",
                 appdataPath + @"\Autodesk\Revit\Addins\2023",
@@ -549,13 +511,11 @@ namespace Auto_Numbering
                 appdataPath + @"\Autodesk\Revit\Addins\2023\Auto Numbering",
                 appdataPath + @"\Autodesk\Revit\Addins\2024\Auto Numbering",
 
-
                 appdataPath + @"\Autodesk\Revit\Addins\2021\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2022\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2023\Auto Numbering\Resources",
                 appdataPath + @"\Autodesk\Revit\Addins\2024\Auto Numbering\Resources"
                 };
-
 
             // If directory don't exit, create it.
             foreach (string path in paths)
@@ -607,11 +567,7 @@ namespace Auto_Numbering
                 {
                     MessageBox.Show("Something Went Wrong Please Try Again" + "\n" + ex.Message);
                 }
-
             }
-
-
-
 
             // Deleting the files
             bool notInstalled = false;
@@ -621,7 +577,6 @@ namespace Auto_Numbering
             {
                 for (int i = 0; i < stagedFiles.Count; i++)
                 {
-
                     string sourceFile = stagedFiles[i];
 
                     if (stagedFiles[i].Contains(".dll") || stagedFiles[i].Contains(".pdb"))
@@ -643,7 +598,6 @@ namespace Auto_Numbering
                                 }
 
                                 File.Delete(destinationFile);
-
                             }
                             catch (Exception ex)
                             {
@@ -662,7 +616,6 @@ namespace Auto_Numbering
                                 // Combine the destination directory path and the file name
                                 string destinationFile = Path.Combine(destinationDirectory, fileName);
 
-
                                 if (!File.Exists(destinationFile))
                                 {
                                     notInstalled = true;
@@ -675,7 +628,6 @@ namespace Auto_Numbering
                                 deleted = false;
                                 MessageBox.Show("Dll" + "\n" + ex.Message);
                             }
-
                         }
                     }
                     else if (stagedFiles[i].Contains(".json") || stagedFiles[i].Contains(".txt"))
@@ -718,10 +670,7 @@ namespace Auto_Numbering
                     }
                     // Same progress formula as the install: 100 to 200 across the file list.
                     UpdateProgressBar(100 + ((i + 1) * 100 / stagedFiles.Count));
-
-
                 }
-
             }
             catch
             {
@@ -735,17 +684,7 @@ namespace Auto_Numbering
             }
 
             return deleted;
-
-
-
-
-
-
-
         }
-
-
-
 
         // UI
         #region
@@ -866,7 +805,6 @@ namespace Auto_Numbering
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.ComponentModel.IContainer components = null;
         #endregion
-
         #endregion
     }
 }
